@@ -7,7 +7,10 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using System;
+using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -53,6 +56,12 @@ INSERT INTO trans_table VALUES (9100000001), (9100000001), (9100000003);
 INSERT INTO required_assort VALUES (9100000001, '1');
 INSERT INTO barfact VALUES (9100000001, '4600000000011'), (9100000001, '4600000000028');");
         }
+
+        /// <summary>The page's text with HTML entities decoded, as a reader sees it.</summary>
+        public async Task<string> Get(string url) => WebUtility.HtmlDecode(await Client().GetStringAsync(url));
+
+        public Task<HttpResponseMessage> Post(string url, Dictionary<string, string> form, HttpClient client = null) =>
+            (client ?? Client()).PostAsync(url, new FormUrlEncodedContent(form));
 
         public static string Token(string html) =>
             Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;

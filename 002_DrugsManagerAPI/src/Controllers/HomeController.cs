@@ -1,5 +1,7 @@
+using DrugsManagerAPI.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using System.Diagnostics;
 
 namespace DrugsManagerAPI.Controllers
 {
@@ -70,6 +72,11 @@ namespace DrugsManagerAPI.Controllers
             {
                 return View();
             }
+        }
+
+        public ActionResult Error()
+        {
+            return View(new ErrorViewModel { RequestId = Activity.Current?.Id ?? HttpContext.TraceIdentifier });
         }
     }
 }
