@@ -50,6 +50,7 @@ namespace DrugsManager.Tests
             Assert.Contains("<td>Парацетамол 500мг</td>", page);
             Assert.Contains("href=\"/Drug/DrugDetails?drugId=9100000001\"", page);
             Assert.DoesNotContain("Не в каталоге", page);
+            Assert.Contains("<input type=\"hidden\" name=\"rows\" />", page);
         }
 
         [Fact]
