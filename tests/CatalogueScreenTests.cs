@@ -37,9 +37,7 @@ namespace DrugsManager.Tests
         {
             var client = site.Client();
             var token = SiteFixture.Token(await client.GetStringAsync("/Home/Edit?id=3"));
-            var response = await site.Post("/Home/Edit?id=3", new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client);
-            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
-            Assert.Equal("/", response.Headers.Location.OriginalString);
+            SiteFixture.AssertRedirect(await site.Post("/Home/Edit?id=3", new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/");
         }
 
         [Fact]

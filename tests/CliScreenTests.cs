@@ -1,7 +1,6 @@
 using DrugsManagerBL.Data;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -14,12 +13,6 @@ namespace DrugsManager.Tests
     {
         private readonly SiteFixture site;
         public CliScreenTests(SiteFixture site) { this.site = site; }
-
-        private static void AssertRedirect(HttpResponseMessage response, string to)
-        {
-            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
-            Assert.Equal(to, response.Headers.Location.OriginalString);
-        }
 
         [Fact]
         public async Task CliDrugsListsRowsWithEditAndDeleteLinks()
@@ -40,7 +33,7 @@ namespace DrugsManager.Tests
             {
                 ["drugs_supplier_code"] = "A2", ["drugs_name"] = "Цитрамон", ["man_name"] = "Уфавита", ["bar_fact"] = "46001", ["supplier_code"] = "t-1"
             });
-            AssertRedirect(response, "/Drug/CliDrugs");
+            SiteFixture.AssertRedirect(response, "/Drug/CliDrugs");
             var row = site.Accessor().GetCliDrugDto("A2", "t-1");
             Assert.Equal(("Цитрамон", "Уфавита", "46001"), (row.drugs_name, row.man_name, row.bar_fact));
         }
@@ -62,7 +55,7 @@ namespace DrugsManager.Tests
         {
             site.Clean();
             site.Accessor().AddCliDrugsDto(new CliDrugsDto { drugs_supplier_code = "A4", supplier_code = "t-1" });
-            AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A4"), "/Drug/CliDrugs");
+            SiteFixture.AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A4"), "/Drug/CliDrugs");
             Assert.Null(site.Accessor().GetCliDrugDto("A4", "t-1"));
         }
 
@@ -72,7 +65,7 @@ namespace DrugsManager.Tests
             site.Clean();
             var file = new ByteArrayContent(Encoding.UTF8.GetBytes("F1\tАнальгин\tФармстандарт\t46003\tt-f\nкороткая\tстрока\nF2\tЦитрамон\tУфавита\t46004\tt-f\n"));
             var form = new MultipartFormDataContent { { file, "fileData", "goods.txt" } };
-            AssertRedirect(await site.Client().PostAsync("/Drug/FileToCliDrugs", form), "/Drug/CliDrugs");
+            SiteFixture.AssertRedirect(await site.Client().PostAsync("/Drug/FileToCliDrugs", form), "/Drug/CliDrugs");
             var rows = site.Accessor().GetCliDrugsDto().Where(d => d.supplier_code == "t-f").Select(d => d.drugs_name).OrderBy(n => n);
             Assert.Equal(new[] { "Анальгин", "Цитрамон" }, rows);
         }
@@ -91,14 +84,14 @@ namespace DrugsManager.Tests
         public async Task AddAndDeleteCliSupplierChangeTheTable()
         {
             site.Clean();
-            AssertRedirect(await site.Post("/Drug/AddCliSupplier", new Dictionary<string, string>
+            SiteFixture.AssertRedirect(await site.Post("/Drug/AddCliSupplier", new Dictionary<string, string>
             {
                 ["supplier_code"] = "t-s", ["supplier"] = "Катрен", ["supplier_code_ec"] = "42", ["comment"] = "основной"
             }), "/Drug/CliSupplier");
             var row = site.Accessor().GetCliSupplierDto("t-s");
             Assert.Equal(("Катрен", 42, "основной"), (row.supplier, row.supplier_code_ec, row.comment));
 
-            AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliSupplier?supplier_code=t-s"), "/Drug/CliSupplier");
+            SiteFixture.AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliSupplier?supplier_code=t-s"), "/Drug/CliSupplier");
             Assert.Null(site.Accessor().GetCliSupplierDto("t-s"));
         }
     }

@@ -63,6 +63,12 @@ INSERT INTO barfact VALUES (9100000001, '4600000000011'), (9100000001, '46000000
         public Task<HttpResponseMessage> Post(string url, Dictionary<string, string> form, HttpClient client = null) =>
             (client ?? Client()).PostAsync(url, new FormUrlEncodedContent(form));
 
+        public static void AssertRedirect(HttpResponseMessage response, string to)
+        {
+            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+            Assert.Equal(to, response.Headers.Location.OriginalString);
+        }
+
         public static string Token(string html) =>
             Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
 
