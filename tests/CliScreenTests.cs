@@ -21,7 +21,7 @@ namespace DrugsManager.Tests
             site.Accessor().AddCliDrugsDto(new CliDrugsDto { drugs_supplier_code = "A1", drugs_name = "Аспирин", supplier_code = "t-1" });
             var page = await site.Get("/Drug/CliDrugs");
             Assert.Contains("<td>Аспирин</td>", page);
-            Assert.Contains("href=\"/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A1\"", page);
+            Assert.Contains("action=\"/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A1\"", page);
             Assert.Contains("type=\"file\" name=\"fileData\"", page);
         }
 
@@ -29,10 +29,12 @@ namespace DrugsManager.Tests
         public async Task AddCliDrugsStoresTheRowAndReturnsToTheList()
         {
             site.Clean();
+            var client = site.Client();
+            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/EditCliDrugsCode"));
             var response = await site.Post("/Drug/AddCliDrugs", new Dictionary<string, string>
             {
-                ["drugs_supplier_code"] = "A2", ["drugs_name"] = "Цитрамон", ["man_name"] = "Уфавита", ["bar_fact"] = "46001", ["supplier_code"] = "t-1"
-            });
+                ["__RequestVerificationToken"] = token, ["drugs_supplier_code"] = "A2", ["drugs_name"] = "Цитрамон", ["man_name"] = "Уфавита", ["bar_fact"] = "46001", ["supplier_code"] = "t-1"
+            }, client);
             SiteFixture.AssertRedirect(response, "/Drug/CliDrugs");
             var row = site.Accessor().GetCliDrugDto("A2", "t-1");
             Assert.Equal(("Цитрамон", "Уфавита", "46001"), (row.drugs_name, row.man_name, row.bar_fact));
@@ -55,7 +57,15 @@ namespace DrugsManager.Tests
         {
             site.Clean();
             site.Accessor().AddCliDrugsDto(new CliDrugsDto { drugs_supplier_code = "A4", supplier_code = "t-1" });
-            SiteFixture.AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A4"), "/Drug/CliDrugs");
+            var url = "/Drug/DeleteCliDrugs?supplier_code=t-1&drug_supplier_code=A4";
+            // A link or a form on another site reaches the action without the page's token: the row stays.
+            await site.Client().GetAsync(url);
+            await site.Post(url, new Dictionary<string, string>());
+            Assert.NotNull(site.Accessor().GetCliDrugDto("A4", "t-1"));
+
+            var client = site.Client();
+            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/CliDrugs"));
+            SiteFixture.AssertRedirect(await site.Post(url, new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/Drug/CliDrugs");
             Assert.Null(site.Accessor().GetCliDrugDto("A4", "t-1"));
         }
 
@@ -64,8 +74,10 @@ namespace DrugsManager.Tests
         {
             site.Clean();
             var file = new ByteArrayContent(Encoding.UTF8.GetBytes("F1\tАнальгин\tФармстандарт\t46003\tt-f\nкороткая\tстрока\nF2\tЦитрамон\tУфавита\t46004\tt-f\n"));
-            var form = new MultipartFormDataContent { { file, "fileData", "goods.txt" } };
-            SiteFixture.AssertRedirect(await site.Client().PostAsync("/Drug/FileToCliDrugs", form), "/Drug/CliDrugs");
+            var client = site.Client();
+            var token = new StringContent(SiteFixture.Token(await client.GetStringAsync("/Drug/CliDrugs")));
+            var form = new MultipartFormDataContent { { file, "fileData", "goods.txt" }, { token, "__RequestVerificationToken" } };
+            SiteFixture.AssertRedirect(await client.PostAsync("/Drug/FileToCliDrugs", form), "/Drug/CliDrugs");
             var rows = site.Accessor().GetCliDrugsDto().Where(d => d.supplier_code == "t-f").Select(d => d.drugs_name).OrderBy(n => n);
             Assert.Equal(new[] { "Анальгин", "Цитрамон" }, rows);
         }
@@ -77,21 +89,24 @@ namespace DrugsManager.Tests
             site.Accessor().AddCliSupplierDto(new CliSupplierDto { supplier_code = "t-s", supplier = "Протек", supplier_code_ec = 7 });
             var page = await site.Get("/Drug/CliSupplier");
             Assert.Contains("<td>Протек</td>", page);
-            Assert.Contains("href=\"/Drug/DeleteCliSupplier?supplier_code=t-s\"", page);
+            Assert.Contains("action=\"/Drug/DeleteCliSupplier?supplier_code=t-s\"", page);
         }
 
         [Fact]
         public async Task AddAndDeleteCliSupplierChangeTheTable()
         {
             site.Clean();
+            var client = site.Client();
+            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/EditCliSupplier"));
             SiteFixture.AssertRedirect(await site.Post("/Drug/AddCliSupplier", new Dictionary<string, string>
             {
-                ["supplier_code"] = "t-s", ["supplier"] = "Катрен", ["supplier_code_ec"] = "42", ["comment"] = "основной"
-            }), "/Drug/CliSupplier");
+                ["__RequestVerificationToken"] = token, ["supplier_code"] = "t-s", ["supplier"] = "Катрен", ["supplier_code_ec"] = "42", ["comment"] = "основной"
+            }, client), "/Drug/CliSupplier");
             var row = site.Accessor().GetCliSupplierDto("t-s");
             Assert.Equal(("Катрен", 42, "основной"), (row.supplier, row.supplier_code_ec, row.comment));
 
-            SiteFixture.AssertRedirect(await site.Client().GetAsync("/Drug/DeleteCliSupplier?supplier_code=t-s"), "/Drug/CliSupplier");
+            token = SiteFixture.Token(await client.GetStringAsync("/Drug/CliSupplier"));
+            SiteFixture.AssertRedirect(await site.Post("/Drug/DeleteCliSupplier?supplier_code=t-s", new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/Drug/CliSupplier");
             Assert.Null(site.Accessor().GetCliSupplierDto("t-s"));
         }
     }

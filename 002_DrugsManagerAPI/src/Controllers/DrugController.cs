@@ -125,6 +125,8 @@ namespace DrugsManagerAPI.Controllers
             return View(model);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult AddCliDrugs(string drugs_supplier_code, string drugs_name, string man_name, string bar_fact, string supplier_code)
         {
             var postgresAccessor = _factoryAccessor.GetPostgresAccessor();
@@ -160,6 +162,8 @@ namespace DrugsManagerAPI.Controllers
             return View(model);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCliDrugs(string supplier_code, string drug_supplier_code)
         {
             var postgresAccessor = _factoryAccessor.GetPostgresAccessor();
@@ -168,6 +172,8 @@ namespace DrugsManagerAPI.Controllers
         }
 
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult FileToCliDrugs(IFormFile fileData)
         {
             List<CliDrugsDto> cliDrugsDtos = new List<CliDrugsDto>();
@@ -208,6 +214,8 @@ namespace DrugsManagerAPI.Controllers
             return View(model);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult AddCliSupplier(string supplier_code, string supplier, int supplier_code_ec, string comment)
         {
             var postgresAccessor = _factoryAccessor.GetPostgresAccessor();
@@ -228,6 +236,8 @@ namespace DrugsManagerAPI.Controllers
             return View(model);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCliSupplier(string supplier_code)
         {
             var postgresAccessor = _factoryAccessor.GetPostgresAccessor();
