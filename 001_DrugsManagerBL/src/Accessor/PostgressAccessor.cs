@@ -79,7 +79,7 @@ on d0.man_code = mn.man_code
 LEFT JOIN producer pn
 on mn.producer_code=pn.producer_code
 LEFT JOIN
-(select c5.cons_code as cons_code, c1.cons as cons1, c2.cons as cons2, c3.cons as cons3, c4.cons as cons4, c5.cons as cons5
+(select distinct c5.cons_code as cons_code, c1.cons as cons1, c2.cons as cons2, c3.cons as cons3, c4.cons as cons4, c5.cons as cons5
 from(select cons_code, cons from cons where cons_parent_code is null) c1
 LEFT JOIN cons c2 on c2.cons_parent_code = c1.cons_code
 LEFT JOIN cons c3 on c3.cons_parent_code = c2.cons_code
