@@ -31,7 +31,7 @@ namespace DrugsManagerAPI
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
             XmlDocument doc = new XmlDocument();
-            doc.Load(File.OpenRead("log4net.config"));
+            doc.Load("log4net.config");
             var repo = LogManager.CreateRepository(Assembly.GetEntryAssembly(), typeof(Hierarchy));
             XmlConfigurator.Configure(repo, doc["configuration"]["log4net"]);
 
