@@ -35,9 +35,7 @@ namespace DrugsManager.Tests
         [Fact]
         public async Task HomeFormPostRedirectsToIndex()
         {
-            var client = site.Client();
-            var token = SiteFixture.Token(await client.GetStringAsync("/Home/Edit?id=3"));
-            SiteFixture.AssertRedirect(await site.Post("/Home/Edit?id=3", new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/");
+            SiteFixture.AssertRedirect(await site.Submit("/Home/Edit?id=3", "/Home/Edit?id=3", new Dictionary<string, string>()), "/");
         }
 
         [Fact]

@@ -29,12 +29,10 @@ namespace DrugsManager.Tests
         public async Task AddCliDrugsStoresTheRowAndReturnsToTheList()
         {
             site.Clean();
-            var client = site.Client();
-            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/EditCliDrugsCode"));
-            var response = await site.Post("/Drug/AddCliDrugs", new Dictionary<string, string>
+            var response = await site.Submit("/Drug/EditCliDrugsCode", "/Drug/AddCliDrugs", new Dictionary<string, string>
             {
-                ["__RequestVerificationToken"] = token, ["drugs_supplier_code"] = "A2", ["drugs_name"] = "Цитрамон", ["man_name"] = "Уфавита", ["bar_fact"] = "46001", ["supplier_code"] = "t-1"
-            }, client);
+                ["drugs_supplier_code"] = "A2", ["drugs_name"] = "Цитрамон", ["man_name"] = "Уфавита", ["bar_fact"] = "46001", ["supplier_code"] = "t-1"
+            });
             SiteFixture.AssertRedirect(response, "/Drug/CliDrugs");
             var row = site.Accessor().GetCliDrugDto("A2", "t-1");
             Assert.Equal(("Цитрамон", "Уфавита", "46001"), (row.drugs_name, row.man_name, row.bar_fact));
@@ -63,9 +61,7 @@ namespace DrugsManager.Tests
             await site.Post(url, new Dictionary<string, string>());
             Assert.NotNull(site.Accessor().GetCliDrugDto("A4", "t-1"));
 
-            var client = site.Client();
-            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/CliDrugs"));
-            SiteFixture.AssertRedirect(await site.Post(url, new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/Drug/CliDrugs");
+            SiteFixture.AssertRedirect(await site.Submit("/Drug/CliDrugs", url, new Dictionary<string, string>()), "/Drug/CliDrugs");
             Assert.Null(site.Accessor().GetCliDrugDto("A4", "t-1"));
         }
 
@@ -96,17 +92,14 @@ namespace DrugsManager.Tests
         public async Task AddAndDeleteCliSupplierChangeTheTable()
         {
             site.Clean();
-            var client = site.Client();
-            var token = SiteFixture.Token(await client.GetStringAsync("/Drug/EditCliSupplier"));
-            SiteFixture.AssertRedirect(await site.Post("/Drug/AddCliSupplier", new Dictionary<string, string>
+            SiteFixture.AssertRedirect(await site.Submit("/Drug/EditCliSupplier", "/Drug/AddCliSupplier", new Dictionary<string, string>
             {
-                ["__RequestVerificationToken"] = token, ["supplier_code"] = "t-s", ["supplier"] = "Катрен", ["supplier_code_ec"] = "42", ["comment"] = "основной"
-            }, client), "/Drug/CliSupplier");
+                ["supplier_code"] = "t-s", ["supplier"] = "Катрен", ["supplier_code_ec"] = "42", ["comment"] = "основной"
+            }), "/Drug/CliSupplier");
             var row = site.Accessor().GetCliSupplierDto("t-s");
             Assert.Equal(("Катрен", 42, "основной"), (row.supplier, row.supplier_code_ec, row.comment));
 
-            token = SiteFixture.Token(await client.GetStringAsync("/Drug/CliSupplier"));
-            SiteFixture.AssertRedirect(await site.Post("/Drug/DeleteCliSupplier?supplier_code=t-s", new Dictionary<string, string> { ["__RequestVerificationToken"] = token }, client), "/Drug/CliSupplier");
+            SiteFixture.AssertRedirect(await site.Submit("/Drug/CliSupplier", "/Drug/DeleteCliSupplier?supplier_code=t-s", new Dictionary<string, string>()), "/Drug/CliSupplier");
             Assert.Null(site.Accessor().GetCliSupplierDto("t-s"));
         }
     }

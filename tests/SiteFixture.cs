@@ -63,6 +63,14 @@ INSERT INTO barfact VALUES (9100000001, '4600000000011'), (9100000001, '46000000
         public Task<HttpResponseMessage> Post(string url, Dictionary<string, string> form, HttpClient client = null) =>
             (client ?? Client()).PostAsync(url, new FormUrlEncodedContent(form));
 
+        /// <summary>Opens the page that holds the form, then posts the form with that page's antiforgery token and cookie, as a browser does.</summary>
+        public async Task<HttpResponseMessage> Submit(string page, string url, Dictionary<string, string> form)
+        {
+            var client = Client();
+            form["__RequestVerificationToken"] = Token(await client.GetStringAsync(page));
+            return await Post(url, form, client);
+        }
+
         public static void AssertRedirect(HttpResponseMessage response, string to)
         {
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
