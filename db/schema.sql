@@ -1,4 +1,4 @@
--- Tables and columns named by the SQL in 001_DrugsManagerBL/src/Accessor/PostgressAccessor.cs.
+-- Tables and columns named by the SQL in DrugsManagerBL/Accessor/PostgressAccessor.cs.
 CREATE TABLE IF NOT EXISTS drugs (
     drug_code bigint PRIMARY KEY,
     drug_name_ec text, nds text, jnvlp text, r_pink text, r_148 text, r_107 text, codein text,

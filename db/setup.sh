@@ -3,7 +3,7 @@
 # appsettings.json and loads db/schema.sql. Safe to run again.
 set -euo pipefail
 cd "$(dirname "$0")"
-conn=$(grep -o '"DefaultConnection": *"[^"]*"' ../002_DrugsManagerAPI/src/appsettings.json)
+conn=$(grep -o '"DefaultConnection": *"[^"]*"' ../DrugsManagerAPI/appsettings.json)
 part() { echo "$conn" | grep -o "$1=[^;\"]*" | cut -d= -f2; }
 db=$(part Database); user=$(part Username); pass=$(part Password)
 
