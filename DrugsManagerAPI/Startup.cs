@@ -9,7 +9,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using System;
-using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Xml;
@@ -40,8 +39,7 @@ namespace DrugsManagerAPI
             {
                 var logFactory = provider.GetRequiredService<ILogFactory>();
                 var connectionStr = Configuration.GetConnectionString("DefaultConnection");
-                var factory = new FactoryAccessor(connectionStr, logFactory);
-                return factory;
+                return new FactoryAccessor(connectionStr, logFactory);
             });
 
             services.AddControllersWithViews();
